@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Assets.FenvilorLib.Module;
 using Assets.FenvilorLib.Unity3D.Animations;
 using Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
-using Assets.FenvilorLib.Unity3D.Extensions;
 using Assets.FenvilorLib.Unity3D.Pages;
 using Assets.FenvilorLib.Unity3D.Popup;
 using Assets.FenvilorLib.Unity3D.StandardClassesExtended;
@@ -194,14 +192,14 @@ namespace Assets.Scripts.Pages
 			_randomNumbers.Clear();
 
 			// Генерация случайных не повторяющихся чисел
-			for (var j = 1; j < _maxRandomNumber; j++)
+			for (var j = 1; j <= _maxRandomNumber; j++)
 				_randomNumbers.Add(j);
 
 			_randomNumbers.Shuffle();
 
 			// k is incremented before use, so pool index 0 is skipped and k doubles as the sprite
 			// number starting at 1. The pool must hold more than _balloonsCount entries: a range
-			// of 10 gives 9 numbers, enough for at most 8 balloons.
+			// of 10 gives 10 numbers, enough for at most 9 balloons.
 			var k = 0;
 			foreach (var balloon in _balloonsList)
 			{

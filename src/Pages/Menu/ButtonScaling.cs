@@ -21,9 +21,7 @@ namespace Assets.Scripts.Pages.Menu
         {
             _cashedTransform = transform;
             _defaultScale = _cashedTransform.localScale;
-            // Both axes use the default y scale, so a button with unequal x and y scale becomes
-            // uniform while pulsing.
-            _zoomedScale = new Vector2(_defaultScale.y + ScalingAmplitude, _defaultScale.y + ScalingAmplitude);
+            _zoomedScale = new Vector2(_defaultScale.x + ScalingAmplitude, _defaultScale.y + ScalingAmplitude);
         }
 
         private void OnEnable()

@@ -1,0 +1,102 @@
+// The host's part: runs the player loop over the scene and takes the user's taps from standard input.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using Assets.FenvilorLib.Unity3D.Application;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Scene.Build().SetActive(true);
+        Engine.Frame();
+        Console.Write(ScreenText());
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            Console.WriteLine("> " + line);
+            Do(line);
+            Console.Write(ScreenText());
+        }
+    }
+
+    /// <summary>
+    /// One line of input: seconds to wait, "back" for the device's back key, or the path of an object to tap.
+    /// Runs at least one frame.
+    /// </summary>
+    public static void Do(string line)
+    {
+        float seconds;
+        line = line.Trim();
+        if (float.TryParse(line, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+        {
+            Engine.Run(seconds);
+            return;
+        }
+        if (line == "back")
+        {
+            ApplicationBase.NavigationController.GoBack();
+        }
+        else if (line.Length > 0)
+        {
+            Tap(line);
+        }
+        Engine.Frame();
+    }
+
+    /// <summary>
+    /// Names from the root joined by '/'; a child may also be named by its index.
+    /// </summary>
+    public static GameObject Find(string path)
+    {
+        var current = Engine.Roots.First(root => root.name == "App").transform;
+        foreach (var part in path.Split('/'))
+        {
+            int index;
+            current = int.TryParse(part, out index) && index < current.childCount ? current.GetChild(index) : current.Find(part);
+            if (current == null)
+            {
+                return null;
+            }
+        }
+        return current.gameObject;
+    }
+
+    /// <summary>
+    /// As NGUI's raycast would, a tap reaches only an active object whose collider, if any, is enabled.
+    /// </summary>
+    private static void Tap(string path)
+    {
+        var target = Find(path);
+        if (target == null || !target.activeInHierarchy || (target.GetComponent<Collider>() != null && !target.GetComponent<Collider>().enabled))
+        {
+            Console.WriteLine("(nothing to tap at " + path + ")");
+            return;
+        }
+        target.SendMessage("OnClick");
+    }
+
+    /// <summary>
+    /// The current page and every visible label's path and text.
+    /// </summary>
+    public static string ScreenText()
+    {
+        var root = Engine.Roots.First(r => r.name == "App");
+        var text = new StringBuilder("== " + ApplicationBase.NavigationController.CurrentPage.name + "\n");
+        foreach (var label in root.GetComponentsInChildren<UILabel>())
+        {
+            if (label.enabled)
+            {
+                var path = label.name;
+                for (var t = label.transform.parent; t != root.transform; t = t.parent)
+                {
+                    path = t.name + "/" + path;
+                }
+                text.Append("  " + path + ": " + label.text + "\n");
+            }
+        }
+        return text.ToString();
+    }
+}
