@@ -57,11 +57,12 @@ public static class Scene
         Navigate(gameMenu, "Smallest", balloons, FindMaxMinPage.GameType.Min);
         Navigate(gameMenu, "Memory", BuildMemory(root.transform), null);
         BackButton(gameMenu.transform);
+        BuildBuyFull(root.transform, gameMenu);
 
         foreach (var language in new OptionsProvider().SoundsPathes.Values)
         {
             var path = language;
-            Labelled(languages.transform, language).Click += (s, e) =>
+            Labelled<UIButtonSimple>(languages.transform, language).Click += (s, e) =>
             {
                 ((Application)ApplicationBase.Current).ReloadNumbersSounds(path);
                 ApplicationBase.NavigationController.GoBack();
@@ -91,22 +92,39 @@ public static class Scene
 
     private static void BuildMenu(MenuPage menu, PageBase gameMenu, PageBase languages)
     {
-        var play = Button<UIButtonSimple>(menu.transform, "Play");
+        var play = Labelled<UIButtonSimple>(menu.transform, "Play");
         play.gameObject.AddComponent<ButtonScaling>();
         play.Click += (s, e) => ApplicationBase.NavigationController.Navigate(gameMenu);
         menu.ButtonPlay = play.transform;
         menu.ButtonPlaySprite = play.GetComponent<UISprite>();
-        var moreGames = Button<UIButtonLockable>(menu.transform, "MoreGames");
+        var moreGames = Labelled<UIButtonLockable>(menu.transform, "MoreGames");
         menu.ButtonMoreGames = moreGames.gameObject;
         menu.ButtonMoreGamesSprite = moreGames.GetComponent<UISprite>();
-        var buy = Button<UIButtonLockable>(menu.transform, "BuyFullVersion");
+        var buy = Labelled<UIButtonLockable>(menu.transform, "BuyFullVersion");
         menu.ButtonBuyFullVersion = buy.gameObject;
         menu.ButtonBuyFullVersionSprite = buy.GetComponent<UISprite>();
-        var language = Button<UIButtonSimple>(menu.transform, "Language");
+        var language = Labelled<UIButtonSimple>(menu.transform, "Language");
         language.Click += (s, e) => ApplicationBase.NavigationController.Navigate(languages);
         menu.ButtonLanguages = language.GetComponent<UISprite>();
         var childlock = Add<ChildlockLocalizer>(menu.transform, "Childlock");
         childlock.Text = childlock.gameObject.AddComponent<UISprite>();
+    }
+
+    /// <summary>
+    /// The buy-full popup removes itself after use, so each opening navigates to a new one.
+    /// </summary>
+    private static void BuildBuyFull(Transform root, PageBase gameMenu)
+    {
+        var popup = Prefab<BuyFullPopUp>("BuyFull");
+        popup.gameObject.AddComponent<PageBase>();
+        popup.BackgroundPage = popup.gameObject.AddComponent<UISprite>();
+        popup.ButtonBuyFull = Labelled<UIButtonLockable>(popup.transform, "Buy");
+        Labelled<UIButtonSimple>(gameMenu.transform, "FullVersion").Click += (s, e) =>
+        {
+            var page = (GameObject)UnityEngine.Object.Instantiate(popup.gameObject);
+            page.transform.parent = root;
+            ApplicationBase.NavigationController.Navigate(page.GetComponent<PageBase>());
+        };
     }
 
     private static NumbersPage BuildNumbers(Transform root)
@@ -291,12 +309,12 @@ public static class Scene
 
     private static void Navigate(PageBase from, string name, PageBase to, object argument)
     {
-        Labelled(from.transform, name).Click += (s, e) => ApplicationBase.NavigationController.Navigate(to, argument);
+        Labelled<UIButtonSimple>(from.transform, name).Click += (s, e) => ApplicationBase.NavigationController.Navigate(to, argument);
     }
 
-    private static UIButtonSimple Labelled(Transform parent, string name)
+    private static T Labelled<T>(Transform parent, string name) where T : UIButtonSimple
     {
-        var button = Button<UIButtonSimple>(parent, name);
+        var button = Button<T>(parent, name);
         Label(button.transform, "Label", name);
         return button;
     }
