@@ -35,11 +35,14 @@ namespace Assets.FenvilorLib.Unity3D.Animations
         {
             if (!IsEnabled)
                 return;
+            var previous = _time;
             _time += Time.deltaTime;
             var ended = true;
             foreach (var child in Children)
             {
-                child.Update(_time);
+                // An ended child ticks its last value once, then no more.
+                if (!child.IsEnded(previous))
+                    child.Update(_time);
                 ended &= child.IsEnded(_time);
             }
             if (!ended)
