@@ -247,6 +247,9 @@ public static class Scene
         {
             formula.FormulaLabels[i] = Label(formula.transform, i.ToString(), "");
         }
+        // A tap on the formula swaps its middle labels, as a button message set in the editor would.
+        formula.gameObject.AddComponent<BoxCollider>();
+        formula.gameObject.AddComponent<UIButtonSimple>().Click += (s, e) => formula.FormulaAnimation();
         return formula;
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Pages.FindSolution;
 using UnityEngine;
 using Xunit;
 using Player = Assets.Scripts.Application;
@@ -130,20 +129,18 @@ namespace Game.Tests
             Launch();
             Sound("Default", "magic_bell");
             Do("MainMenu/Play", "GameMenu/Addition");
-            var formula = Get<FormulaSet>("Addition/Formula");
             var sign = Program.Find("Addition/Formula/1").transform;
             var operand = Program.Find("Addition/Formula/2").transform;
             var signX = sign.localPosition.x;
             var operandX = operand.localPosition.x;
 
-            formula.FormulaAnimation();
+            Do("Addition/Formula");
             Assert.True(Player.AppMediaPlayer.IsSoundPlaying("magic_bell"));
             Do("1.3");
             Assert.Equal(operandX, sign.localPosition.x, 2);
             Assert.Equal(signX, operand.localPosition.x, 2);
 
-            formula.FormulaAnimation();
-            Do("1.3");
+            Do("Addition/Formula", "1.3");
             Assert.Equal(signX, sign.localPosition.x, 2);
             Assert.Equal(operandX, operand.localPosition.x, 2);
         }
