@@ -163,14 +163,14 @@ namespace UnityEngine
             return found.Length > 0 ? found[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
-            Collect(found, includeInactive);
+            Collect(found);
             return found.ToArray();
         }
 
-        private void Collect<T>(List<T> found, bool includeInactive)
+        private void Collect<T>(List<T> found)
         {
             foreach (var component in _components)
             {
@@ -181,9 +181,9 @@ namespace UnityEngine
             }
             foreach (Transform child in _transform)
             {
-                if (includeInactive || child.gameObject.activeSelf)
+                if (child.gameObject.activeSelf)
                 {
-                    child.gameObject.Collect(found, includeInactive);
+                    child.gameObject.Collect(found);
                 }
             }
         }
@@ -243,9 +243,9 @@ namespace UnityEngine
             return _gameObject.GetComponentInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
-            return _gameObject.GetComponentsInChildren<T>(includeInactive);
+            return _gameObject.GetComponentsInChildren<T>();
         }
 
         public void SendMessage(string methodName)
@@ -405,7 +405,6 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
-        public Vector3 center;
     }
 
     public sealed class Coroutine
