@@ -1,10 +1,7 @@
 // The host's part: the scene as the Unity editor would have wired it, built in code. No art is shipped.
-using System;
-using System.Collections.Generic;
 using Assets.FenvilorLib.Unity3D.Application;
 using Assets.FenvilorLib.Unity3D.Layout;
 using Assets.FenvilorLib.Unity3D.Pages;
-using Assets.Scripts;
 using Assets.Scripts.Localizer;
 using Assets.Scripts.Pages;
 using Assets.Scripts.Pages.FindMatch;
@@ -61,10 +58,9 @@ public static class Scene
 
         foreach (var language in new OptionsProvider().SoundsPathes.Values)
         {
-            var path = language;
             Labelled<UIButtonSimple>(languages.transform, language).Click += (s, e) =>
             {
-                ((Application)ApplicationBase.Current).ReloadNumbersSounds(path);
+                ((Application)ApplicationBase.Current).ReloadNumbersSounds(language);
                 ApplicationBase.NavigationController.GoBack();
             };
         }
