@@ -46,12 +46,17 @@ public static class Program
         Engine.Frame();
     }
 
+    private static GameObject Root
+    {
+        get { return Engine.Roots.First(root => root.name == "App"); }
+    }
+
     /// <summary>
     /// Names from the root joined by '/'; a child may also be named by its index.
     /// </summary>
     public static GameObject Find(string path)
     {
-        var current = Engine.Roots.First(root => root.name == "App").transform;
+        var current = Root.transform;
         foreach (var part in path.Split('/'))
         {
             int index;
@@ -70,7 +75,8 @@ public static class Program
     private static void Tap(string path)
     {
         var target = Find(path);
-        if (target == null || !target.activeInHierarchy || (target.GetComponent<Collider>() != null && !target.GetComponent<Collider>().enabled))
+        var collider = target == null ? null : target.GetComponent<Collider>();
+        if (target == null || !target.activeInHierarchy || (collider != null && !collider.enabled))
         {
             Console.WriteLine("(nothing to tap at " + path + ")");
             return;
@@ -83,7 +89,7 @@ public static class Program
     /// </summary>
     public static string ScreenText()
     {
-        var root = Engine.Roots.First(r => r.name == "App");
+        var root = Root;
         var text = new StringBuilder("== " + ApplicationBase.NavigationController.CurrentPage.name + "\n");
         foreach (var label in root.GetComponentsInChildren<UILabel>())
         {

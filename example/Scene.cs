@@ -265,13 +265,23 @@ public static class Scene
     {
         var bar = Add<T>(page, "SettingsBar");
         bar.ContentList = Add<UIList>(bar.transform, "Content");
-        bar.TitleButtonPrefab = Control<TitleButton>("Title").gameObject;
-        var label = Control<SettingsLabel>("Label");
+        var title = Prefab<TitleButton>("Title");
+        title.Label = title.gameObject.AddComponent<UILabel>();
+        title.Localizer = title.gameObject.AddComponent<SettingsLocalizer>();
+        title.Localizer.ChineseFont = Add<UIFont>(title.transform, "ChineseFont");
+        title.Localizer.KoreanFont = Add<UIFont>(title.transform, "KoreanFont");
+        title.Localizer.JapaneseFont = Add<UIFont>(title.transform, "JapaneseFont");
+        title.UIButtonSimple = title.gameObject.AddComponent<UIButtonSimple>();
+        bar.TitleButtonPrefab = title.gameObject;
+        var label = Prefab<SettingsLabel>("Label");
         label.Localizer = label.gameObject.AddComponent<SettingsLocalizer>();
         label.Label = label.gameObject.AddComponent<UILabel>();
         bar.SettingsLabelPrefab = label.gameObject;
-        bar.DoneButtonPrefab = Control<DoneButton>("Done").gameObject;
-        var group = Control<RadioButtonGroup>("Range");
+        var done = Prefab<DoneButton>("Done");
+        done.Sprite = done.gameObject.AddComponent<UISprite>();
+        done.UIButtonSimple = done.gameObject.AddComponent<UIButtonSimple>();
+        bar.DoneButtonPrefab = done.gameObject;
+        var group = Prefab<RadioButtonGroup>("Range");
         group.gameObject.AddComponent<UISprite>();
         group.ContentList = Add<UIList>(group.transform, "List");
         var radio = Prefab<UIToggle>("Radio");
@@ -282,28 +292,6 @@ public static class Scene
         bar.RadioButtonGroupPrefab = group.gameObject;
         bar.gameObject.SetActive(false);
         return bar;
-    }
-
-    private static T Control<T>(string name) where T : Component
-    {
-        var control = Prefab<T>(name);
-        var title = control as TitleButton;
-        if (title != null)
-        {
-            title.Label = control.gameObject.AddComponent<UILabel>();
-            title.Localizer = control.gameObject.AddComponent<SettingsLocalizer>();
-            title.Localizer.ChineseFont = Add<UIFont>(control.transform, "ChineseFont");
-            title.Localizer.KoreanFont = Add<UIFont>(control.transform, "KoreanFont");
-            title.Localizer.JapaneseFont = Add<UIFont>(control.transform, "JapaneseFont");
-            title.UIButtonSimple = control.gameObject.AddComponent<UIButtonSimple>();
-        }
-        var done = control as DoneButton;
-        if (done != null)
-        {
-            done.Sprite = control.gameObject.AddComponent<UISprite>();
-            done.UIButtonSimple = control.gameObject.AddComponent<UIButtonSimple>();
-        }
-        return control;
     }
 
     private static void Navigate(PageBase from, string name, PageBase to, object argument)
