@@ -85,24 +85,51 @@ public static class Program
     }
 
     /// <summary>
-    /// The current page and every visible label's path and text.
+    /// The current page and, by path, what each visible part shows: a label's text, a sprite's name (and a grey
+    /// tint), a texture's picture or that it is blank, a toggle that is on.
     /// </summary>
     public static string ScreenText()
     {
         var root = Root;
         var text = new StringBuilder("== " + ApplicationBase.NavigationController.CurrentPage.name + "\n");
-        foreach (var label in root.GetComponentsInChildren<UILabel>())
+        foreach (var part in root.GetComponentsInChildren<MonoBehaviour>())
         {
-            if (label.enabled)
+            var shown = Shown(part);
+            if (shown != null && part.enabled)
             {
-                var path = label.name;
-                for (var t = label.transform.parent; t != root.transform; t = t.parent)
+                var path = part.name;
+                for (var t = part.transform.parent; t != root.transform; t = t.parent)
                 {
                     path = t.name + "/" + path;
                 }
-                text.Append("  " + path + ": " + label.text + "\n");
+                text.Append("  " + path + ": " + shown + "\n");
             }
         }
         return text.ToString();
+    }
+
+    /// <summary>
+    /// What the screen shows of a part, or null when it shows nothing: unnamed, untinted sprites and toggles that
+    /// are off are left out.
+    /// </summary>
+    private static string Shown(MonoBehaviour part)
+    {
+        var label = part as UILabel;
+        if (label != null)
+        {
+            return label.text;
+        }
+        var sprite = part as UISprite;
+        if (sprite != null && (!string.IsNullOrEmpty(sprite.spriteName) || sprite.color == Color.gray))
+        {
+            return ("[sprite " + sprite.spriteName).TrimEnd() + (sprite.color == Color.gray ? ", grey" : "") + "]";
+        }
+        var texture = part as UITexture;
+        if (texture != null)
+        {
+            return "[picture " + (texture.mainTexture == null ? "blank" : texture.mainTexture.name) + "]";
+        }
+        var toggle = part as UIToggle;
+        return toggle != null && toggle.value ? "[on]" : null;
     }
 }

@@ -43,6 +43,8 @@ public static class Scene
         app.StartPage = menu.gameObject;
         app.GameMenu = gameMenu.gameObject;
         app.BuildName = "googleFree";
+        // A free store build: More Games leads to the store's publisher page.
+        app.ShowExternalLinks = true;
 
         BuildMenu(menu, gameMenu, languages);
         Navigate(gameMenu, "Numbers", BuildNumbers(root.transform), null);
@@ -107,7 +109,7 @@ public static class Scene
     }
 
     /// <summary>
-    /// The buy-full popup removes itself after use, so each opening navigates to a new one.
+    /// The buy-full popup removes itself after use: an opening navigates to the popup still there, else to a new one.
     /// </summary>
     private static void BuildBuyFull(Transform root, PageBase gameMenu)
     {
@@ -115,10 +117,14 @@ public static class Scene
         popup.gameObject.AddComponent<PageBase>();
         popup.BackgroundPage = popup.gameObject.AddComponent<UISprite>();
         popup.ButtonBuyFull = Labelled<UIButtonLockable>(popup.transform, "Buy");
+        GameObject page = null;
         Labelled<UIButtonSimple>(gameMenu.transform, "FullVersion").Click += (s, e) =>
         {
-            var page = (GameObject)UnityEngine.Object.Instantiate(popup.gameObject);
-            page.transform.parent = root;
+            if (page == null)
+            {
+                page = (GameObject)UnityEngine.Object.Instantiate(popup.gameObject);
+                page.transform.parent = root;
+            }
             ApplicationBase.NavigationController.Navigate(page.GetComponent<PageBase>());
         };
     }
@@ -150,8 +156,12 @@ public static class Scene
     {
         var page = SolutionPage<AdditionPage>(root, "Addition");
         page.FormulaSet = Formula(page.transform);
-        page.miniAppleGO = Prefab<UISprite>("Apple").gameObject;
-        page.miniPearGO = Prefab<UISprite>("Pear").gameObject;
+        var apple = Prefab<UISprite>("Apple");
+        apple.spriteName = "apple";
+        page.miniAppleGO = apple.gameObject;
+        var pear = Prefab<UISprite>("Pear");
+        pear.spriteName = "pear";
+        page.miniPearGO = pear.gameObject;
         page.AdditionSettings = Bar<AdditionSettings>(page.transform);
         return page;
     }
@@ -194,6 +204,7 @@ public static class Scene
         var page = Add<MemoryPage>(root, "Memory");
         var cloud = Prefab<Cloud>("Cloud");
         cloud.Sprite = cloud.gameObject.AddComponent<UISprite>();
+        cloud.Sprite.spriteName = "cloud";
         cloud.BoxCollider = cloud.gameObject.AddComponent<BoxCollider>();
         cloud.Label = Label(cloud.transform, "Label", "");
         cloud.Label.gameObject.SetActive(false);

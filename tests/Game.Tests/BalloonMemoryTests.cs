@@ -75,6 +75,7 @@ namespace Game.Tests
             Do("MainMenu/Play", "GameMenu/Memory");
             var pairs = Pairs();
             Assert.Equal(new[] { 2, 2, 2 }, pairs.Select(pair => pair.Length));
+            Assert.Equal(6, OnScreen("Memory/Clouds/Cloud(Clone): [sprite cloud]"));
             Assert.All(pairs.SelectMany(pair => pair), cloud => Assert.False(Shown(cloud)));
             Do(pairs[0][0]);
             Assert.True(Shown(pairs[0][0]));
@@ -88,7 +89,7 @@ namespace Game.Tests
             Do("1.3");
             Assert.False(Program.Find("Memory/Sun").activeSelf);
             Do("0.3");
-            Assert.True(Program.Find("Memory/Sun").activeSelf);
+            Assert.Equal(1, OnScreen("Memory/Sun/Background: [picture blank]"));
             Assert.False(Program.Find("Memory/Back").activeSelf || Program.Find("Memory/Settings").activeSelf);
 
             Do("Memory/Sun");

@@ -51,6 +51,7 @@ namespace Game.Tests
             }
             Do("MainMenu/Play", "GameMenu/Counting");
             var count = RightAnswer("Counting");
+            Assert.Equal(count, OnScreen("Counting/Items/Flower(Clone): [sprite Tulip]"));
             Do("Counting/Items/" + (count - 1));
             Assert.True(Player.AppMediaPlayer.IsSoundPlaying("en_" + count));
 
@@ -69,8 +70,8 @@ namespace Game.Tests
             Launch();
             Do("MainMenu/Play", "GameMenu/Addition");
             var items = Program.Find("Addition/Items").transform.Cast<Transform>().ToList();
-            Assert.Equal(Text("Addition/Formula/0"), items.Count(item => item.name == "Apple(Clone)").ToString());
-            Assert.Equal(Text("Addition/Formula/2"), items.Count(item => item.name == "Pear(Clone)").ToString());
+            Assert.Equal(Text("Addition/Formula/0"), OnScreen("Addition/Items/Apple(Clone): [sprite apple]").ToString());
+            Assert.Equal(Text("Addition/Formula/2"), OnScreen("Addition/Items/Pear(Clone): [sprite pear]").ToString());
 
             var answer = RightAnswer("Addition").ToString();
             Do(AnswerPath("Addition", true));
@@ -108,7 +109,7 @@ namespace Game.Tests
             }
             Assert.False(prize.activeSelf);
             Do(AnswerPath("Counting", true));
-            Assert.True(prize.activeSelf);
+            Assert.Equal(1, OnScreen("Counting/Prize: [picture blank]"));
             Do("Counting/Prize");
             Assert.True(prize.activeSelf);
             Do("1", "Counting/Prize");

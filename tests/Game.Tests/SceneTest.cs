@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Assets.FenvilorLib.Unity3D.Application;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,14 @@ namespace Game.Tests
         protected static string Text(string path)
         {
             return Get<UILabel>(path).text;
+        }
+
+        /// <summary>
+        /// How many lines of the example's screen print are the given path and what it shows.
+        /// </summary>
+        protected static int OnScreen(string line)
+        {
+            return Program.ScreenText().Split('\n').Count(shown => shown == "  " + line);
         }
 
         protected static string Page

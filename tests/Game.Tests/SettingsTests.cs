@@ -43,8 +43,9 @@ namespace Game.Tests
             Do("MainMenu/Play", "GameMenu/Largest", "1", "Balloons/Settings", "1");
             Assert.Equal(Color.white, Get<UISprite>(BalloonsBar + "3/0").color);
             Do(BalloonsBar + "3/2", BalloonsBar + "1/List/3");
-            Assert.Equal(Color.gray, Get<UISprite>(BalloonsBar + "3/0").color);
-            Assert.Equal(Color.white, Get<UISprite>(BalloonsBar + "3/2").color);
+            Assert.Equal(1, OnScreen(BalloonsBar + "TripleButton(Clone)/2: [sprite, grey]"));
+            Assert.Equal(0, OnScreen(BalloonsBar + "TripleButton(Clone)/4: [sprite, grey]"));
+            Assert.Equal(1, OnScreen(BalloonsBar + "Range(Clone)/List/3. 4. 1 - 99: [on]"));
 
             Do(BalloonsBar + "Title(Clone)", "5");
             Assert.False(Program.Find("Balloons/SettingsBar").activeSelf);
@@ -91,7 +92,7 @@ namespace Game.Tests
             Do("MainMenu/Language", "Languages/German");
             Assert.Equal("MainMenu", Page);
             Assert.Equal("German", PlayerPrefs.GetString("Language"));
-            Assert.Equal("German", Get<UISprite>("MainMenu/Language").spriteName);
+            Assert.Equal(1, OnScreen("MainMenu/Language: [sprite German]"));
 
             Do("MainMenu/Play", "GameMenu/Numbers", "1.1");
             Assert.True(Application.AppMediaPlayer.IsSoundPlaying("en_1"));
@@ -153,6 +154,7 @@ namespace Game.Tests
             Assert.False(ApplicationBase.Current.IsFullVersion);
 
             Do("MainMenu/Play", "GameMenu/FullVersion");
+            Do("back", "GameMenu/FullVersion");
             Assert.Equal("BuyFull(Clone)", Page);
             Assert.Equal(Screen.width, Get<UISprite>("BuyFull(Clone)").width);
             Assert.Equal(Screen.height, Get<UISprite>("BuyFull(Clone)").height);

@@ -38,13 +38,13 @@ namespace Game.Tests
         [Fact]
         public void MainMenuShowsStoreAndPurchaseButtonsByTheAppFlags()
         {
-            Launch();
+            Launch(root => root.GetComponent<Assets.Scripts.Application>().ShowExternalLinks = false);
             Assert.False(Program.Find("MainMenu/MoreGames").activeSelf);
             Assert.True(Program.Find("MainMenu/BuyFullVersion").activeSelf);
             Assert.NotEqual(new Vector3(0, -48), Program.Find("MainMenu/Play").transform.localPosition);
 
             Engine.Reset();
-            Launch(root => root.GetComponent<Assets.Scripts.Application>().ShowExternalLinks = true);
+            Launch();
             var output = new StringWriter();
             var console = Console.Out;
             Console.SetOut(output);
@@ -60,6 +60,7 @@ namespace Game.Tests
 
             Engine.Reset();
             Root = Scene.Build();
+            Root.GetComponent<Assets.Scripts.Application>().ShowExternalLinks = false;
             Root.SetActive(true);
             ApplicationBase.FullVersionHelper = new PaidHelper();
             Engine.Frame();
