@@ -83,6 +83,7 @@ namespace Assets.Scripts.Pages
         private void Finish(bool resetSunsCounter = false)
         {
             Application.AppMediaPlayer.StopAllSounds();
+            StopAllCoroutines();
             if (resetSunsCounter)
             {
                 _sunsIndex = 0;

@@ -176,6 +176,7 @@ namespace Assets.Scripts.Pages
                                     {
                                         Finish();
                                         Init();
+                                        SetArrowButtonsEnable(true);
                                     });
             PopUps.Add(Settings);
         }

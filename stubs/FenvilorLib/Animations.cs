@@ -56,7 +56,7 @@ namespace Assets.FenvilorLib.Unity3D.Animations
     public abstract class AnimationBase
     {
         public TimeSpan Duration;
-        /// <summary>Its size delays the start (callers pass zero or a negative time).</summary>
+        /// <summary>A positive time delays the start; a negative one starts that far into it.</summary>
         public TimeSpan BeginTime;
         /// <summary>Goes there and back: twice the time.</summary>
         public bool AutoReverse;
@@ -67,7 +67,7 @@ namespace Assets.FenvilorLib.Unity3D.Animations
 
         private double Delay
         {
-            get { return Math.Abs(BeginTime.TotalSeconds); }
+            get { return BeginTime.TotalSeconds; }
         }
 
         private double Cycle

@@ -135,9 +135,15 @@ namespace Game.Tests
             var signX = sign.localPosition.x;
             var operandX = operand.localPosition.x;
 
+            var signY = sign.localPosition.y;
+
             Do("Addition/Formula");
             Assert.True(Player.AppMediaPlayer.IsSoundPlaying("magic_bell"));
-            Do("1.3");
+            // The first leg only climbs to the detour height.
+            Do("0.2");
+            Assert.Equal(signX, sign.localPosition.x, 2);
+            Assert.True(sign.localPosition.y > signY);
+            Do("1.1");
             Assert.Equal(operandX, sign.localPosition.x, 2);
             Assert.Equal(signX, operand.localPosition.x, 2);
 

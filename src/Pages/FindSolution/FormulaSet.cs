@@ -256,7 +256,7 @@ namespace Assets.Scripts.Pages.FindSolution
 				From = from,
 				To = to,
 				Duration = TimeSpan.FromMilliseconds(RotateAnimationTimeMs),
-				BeginTime = -TimeSpan.FromMilliseconds(RotateAnimationTimeMs*step)
+				BeginTime = TimeSpan.FromMilliseconds(RotateAnimationTimeMs*step)
 			};
 
 			animation.Tick += delegate(object position)

@@ -19,7 +19,7 @@ namespace Assets.Scripts.Pages.Settings
         /// <summary>
         /// Counter for NGUI toggle groups; starts at 1 because group 0 means no group in NGUI.
         /// </summary>
-        private int _lastGroupIndex = 1;
+        private static int _lastGroupIndex = 1;
         private const float ControlScaleHeight = 0.8f;
         private const float ContentPositionCoef = 0.5f;
 
