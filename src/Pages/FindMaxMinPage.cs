@@ -206,11 +206,11 @@ namespace Assets.Scripts.Pages
 				k++;
 				// This copy gives each closure its own balloon rather than sharing the loop
 				// variable.
-				var name = balloon;
+				var currentBalloon = balloon;
 				SetBalloon(balloon, _randomNumbers[k], k);
 				// Once a balloon reaches the start height it swings between its current y and the
 				// positive bottom point.
-				balloon.MoveDown(_spawnPoint, _topPoint, _moveDownSlow, true, delegate { name.Loop(name.transform.localPosition.y, -_bottomPoint); });
+				balloon.MoveDown(_spawnPoint, _topPoint, _moveDownSlow, true, delegate { currentBalloon.Loop(currentBalloon.transform.localPosition.y, -_bottomPoint); });
 			}
 		}
 
@@ -230,9 +230,7 @@ namespace Assets.Scripts.Pages
 			if (_correctAnswerTapped)
 				return;
 
-			// This returns true when the tapped number is not the extreme one, so this branch
-			// handles the wrong answer.
-			if (TappedCorrectBalloon(number))
+			if (TappedWrongBalloon(number))
 			{
 				// Если нажато неверное число
 				Application.AppMediaPlayer.PlaySound("incorrect" + UnityEngine.Random.Range(1, IncorrectSoundsMax));
@@ -265,7 +263,7 @@ namespace Assets.Scripts.Pages
 		/// <summary>
 		/// Проверка на максимальность или минимальность
 		/// </summary>
-		private bool TappedCorrectBalloon(int number)
+		private bool TappedWrongBalloon(int number)
 		{
 			var max = _numbersList[0];
 

@@ -79,7 +79,7 @@ namespace Assets.Scripts.Pages.FindMax
             }
             _balloonAnimationStoryboard = gameObject.AddComponent<Storyboard>();
 
-            var animationx = new DoubleAnimation
+            var animation = new DoubleAnimation
             {
                 RepeatForever = repeat,
                 AutoReverse = autoReverse,
@@ -93,12 +93,12 @@ namespace Assets.Scripts.Pages.FindMax
                     Power = 2.0f
                 }
             };
-            animationx.Tick += value =>
+            animation.Tick += value =>
             {
                 // Only y is animated; x keeps the position it has on each tick.
                 tr.localPosition = new Vector2(tr.localPosition.x, (float) value);
             };
-            _balloonAnimationStoryboard.Children.Add(animationx);
+            _balloonAnimationStoryboard.Children.Add(animation);
             _balloonAnimationStoryboard.Completed += (sender, args) =>
             {
                 _balloonAnimationStoryboard.Stop();

@@ -42,9 +42,9 @@ namespace Assets.Scripts.Pages.FindSolution
 
 			_storyboard = gameObject.AddComponent<Storyboard>();
 
-			var sy = Transform.localPosition.y;
+			var startY = Transform.localPosition.y;
 			var x = Transform.localPosition.x;
-			var yAdd = Transform.localPosition.y + AnimationOffsetY;
+			var raisedY = Transform.localPosition.y + AnimationOffsetY;
 
 			// The label rises 20 units over 100 ms, and AutoReverse brings it back to the starting
 			// y.
@@ -53,8 +53,8 @@ namespace Assets.Scripts.Pages.FindSolution
 				AutoReverse = true,
 				Duration = _animationTime,
 				EasingFunction = new CubicEase { EasingMode = EasingMode.EaseOut },
-				From = sy,
-				To = yAdd
+				From = startY,
+				To = raisedY
 			};
 
 			animation.Tick += delegate(object y)

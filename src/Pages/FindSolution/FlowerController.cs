@@ -33,17 +33,17 @@ namespace Assets.Scripts.Pages.FindSolution
 
 			_storyboard = gameObject.AddComponent<Storyboard>();
 
-			var a = FlowerSprite.alpha;
+			var alpha = FlowerSprite.alpha;
 			// Alpha dims to half and AutoReverse brings it back. Taps are blocked meanwhile, so
 			// the base alpha read here is always the full value.
-			var ah = a/2;
+			var halfAlpha = alpha/2;
 
 			var animation = new DoubleAnimation
 			{
 				AutoReverse = true,
 				Duration = _flowerAnimationTime,
-				From = a,
-				To = ah
+				From = alpha,
+				To = halfAlpha
 			};
 
 			animation.Tick += delegate (object y)

@@ -215,8 +215,8 @@ namespace Assets.Scripts.Pages.FindSolution
 			var label1 = FormulaLabels[1];
 			var label2 = FormulaLabels[2];
 
-			var pos = (Vector2)label1.transform.localPosition;
-			var pos3 = (Vector2)label2.transform.localPosition;
+			var label1Position = (Vector2)label1.transform.localPosition;
+			var label2Position = (Vector2)label2.transform.localPosition;
 
 			// The direction alternates on every run, so a second swap moves the two labels back to
 			// their original places.
@@ -224,8 +224,8 @@ namespace Assets.Scripts.Pages.FindSolution
 
 			// Labels 1 and 2 trade places. Each moves across by the other's width plus the gap,
 			// with a vertical detour the height of the other label.
-			AnimateLabel(label1, pos, pos + dir * new Vector2(label2.width + LocalOffset, dir * label2.height));
-			AnimateLabel(label2, pos3, pos3 - dir * new Vector2(label1.width + LocalOffset, dir * label1.height));
+			AnimateLabel(label1, label1Position, label1Position + dir * new Vector2(label2.width + LocalOffset, dir * label2.height));
+			AnimateLabel(label2, label2Position, label2Position - dir * new Vector2(label1.width + LocalOffset, dir * label1.height));
 
 			_reverseAnimation = !_reverseAnimation;
 			_formulaStoryboard.Completed +=

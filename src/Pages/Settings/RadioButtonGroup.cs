@@ -85,8 +85,8 @@ namespace Assets.Scripts.Pages.Settings
                 }
             }
 
-            var h = 0f;
-            var w = 0f;
+            var height = 0f;
+            var width = 0f;
 
             // Height is the sum of all collider heights and width the widest one, e.g. colliders
             // 200x40 and 180x40 give 200x80.
@@ -98,14 +98,14 @@ namespace Assets.Scripts.Pages.Settings
 
                 if (collider != null)
                 {
-                    h += collider.size.y;
+                    height += collider.size.y;
                     var localWidth = collider.size.x;
-                    if (localWidth > w)
-                        w = localWidth;
+                    if (localWidth > width)
+                        width = localWidth;
                 }
             }
 
-            SetSize(new Vector3(w, h));
+            SetSize(new Vector3(width, height));
         }
 
         void SetSize(Vector3 size)
