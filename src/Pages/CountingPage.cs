@@ -50,8 +50,7 @@ namespace Assets.Scripts.Pages
         {
             ClearItems();
             float partWidth = Screen.width/(CorrectAnswer + 1f);
-            var cnt = CorrectAnswer;
-            AddItems(cnt, FlowerPrefab, partWidth, true);
+            AddItems(CorrectAnswer, FlowerPrefab, partWidth, true);
             int i = 0;
             foreach (Transform item in Items)
             {

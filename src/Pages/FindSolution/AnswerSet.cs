@@ -24,7 +24,6 @@ namespace Assets.Scripts.Pages.FindSolution
 			var availableWidth = Screen.width * ScreenBorderScaleCoef;
 			var availableHeight = Screen.height * ScreenBorderScaleCoef;
 			var availableWidthPerAnswer = availableWidth / Answers.Length;
-			var availableHeightPerAnswer = availableHeight;
 			// With a 1000 px screen and 3 answers, the slot width is 250, so x values are -275,
 			// -25 and 225.
 			var xSpawn = -Screen.width / 2f + widthPerAnswer * NumberOffsetXCoef;
@@ -38,7 +37,7 @@ namespace Assets.Scripts.Pages.FindSolution
 				ac.Transform.localScale =
 					Vector2.one*
 					Mathf.Min(availableWidthPerAnswer/Answers[Answers.Length - 1].Text.width*ScreenBorderScaleCoef,
-						availableHeightPerAnswer/Answers[Answers.Length - 1].Text.height*ScreenBorderScaleCoef);
+						availableHeight/Answers[Answers.Length - 1].Text.height*ScreenBorderScaleCoef);
 				i++;
 			}
 		}

@@ -140,13 +140,11 @@ namespace Assets.Scripts.Pages.FindSolution
 			// Задаем коэффициент увеличения/уменьшения формулы
 			var availableWidth = Screen.width*ScreenBorderWidthPercentage;
 			var availableHeight = Screen.height*ScreenBorderHeightPercentage;
-			var availableWidthPerFormula = availableWidth;
-			var availableHeightPerFormula = availableHeight;
 			// Both ratios are multiplied by 0.75, including the height ratio, and the smaller one
 			// wins. The "=" label's height serves as the row height.
 			var scale = Vector2.one*
-			            Mathf.Min(availableWidthPerFormula/totalOffset*ScreenBorderWidthPercentage,
-			                availableHeightPerFormula/FormulaLabels[3].height*ScreenBorderWidthPercentage);
+			            Mathf.Min(availableWidth/totalOffset*ScreenBorderWidthPercentage,
+			                availableHeight/FormulaLabels[3].height*ScreenBorderWidthPercentage);
 
 			if (centerPivot)
 				_cashTransform.localScale = scale;
@@ -180,15 +178,12 @@ namespace Assets.Scripts.Pages.FindSolution
 			_answerStoryboard = gameObject.AddComponent<Storyboard>();
 
 			// The answer grows to 1.5 times its size and AutoReverse shrinks it back to 1.
-			var f = Vector3.one;
-			var t = _answerMaxScale;
-
 			var animation = new Vector3Animation
 			{
 				AutoReverse = true,
 				Duration = _correctAnswerAnimation,
-				From = f,
-				To = t,
+				From = Vector3.one,
+				To = _answerMaxScale,
 				EasingFunction = new Linear { EasingMode = EasingMode.EaseIn },
 				BeginTime = TimeSpan.FromMilliseconds(0)
 			};
@@ -261,7 +256,7 @@ namespace Assets.Scripts.Pages.FindSolution
 
 			animation.Tick += delegate(object position)
 			{
-				label.transform.localPosition = (Vector3)(Vector2)position;
+				label.transform.localPosition = (Vector2)position;
 			};
 
 			_formulaStoryboard.Children.Add(animation);

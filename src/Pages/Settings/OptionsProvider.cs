@@ -36,9 +36,7 @@ namespace Assets.Scripts.Pages.Settings
             get
             {
                 // Falls back to LanguageDefault when nothing is stored under the key.
-                var val = (string)GetValueOrDefault(LanguageName, LanguageDefault);
-
-                return val;
+                return (string)GetValueOrDefault(LanguageName, LanguageDefault);
             }
             set
             {

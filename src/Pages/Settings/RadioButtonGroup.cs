@@ -55,29 +55,26 @@ namespace Assets.Scripts.Pages.Settings
                 // collide here.
                 _valueCheckboxesMap.Add(enumValue, uiCheckbox);
 
-                // Captures a per-iteration copy for the closure below.
-                var currentEnumValue = enumValue;
-
                 uiCheckbox.onChange.Add(new EventDelegate(() =>
                 {
                     // Only the toggle switching on updates Value; the one switching off is
                     // ignored.
                     if (uiCheckbox.value)
-                        Value = currentEnumValue;
+                        Value = enumValue;
                 }));
 
                 // Unchecks every button but the current value, leaving the current one as the
                 // prefab sets it.
-                if (!Value.Equals(currentEnumValue))
+                if (!Value.Equals(enumValue))
                     uiCheckbox.value = false;
 
                 var label = uiCheckbox.gameObject.GetComponentInChildren<UILabel>();
 
                 if (label != null)
                 {
-                    var labelText = currentEnumValue.ToString();
-                    if (RadiobuttonsLabels.ContainsKey(currentEnumValue))
-                        labelText = RadiobuttonsLabels[currentEnumValue];
+                    var labelText = enumValue.ToString();
+                    if (RadiobuttonsLabels.ContainsKey(enumValue))
+                        labelText = RadiobuttonsLabels[enumValue];
 
                     label.text = labelText;
                     // Names the object with a 1-based index, e.g. "2. 0 - 10".
