@@ -89,7 +89,7 @@ namespace Assets.Scripts.Pages
 				? "ChooseMaxNumberActivity"
 				: "ChooseMinNumberActivity");
 
-			Application.AppMediaPlayer.PlaySound(_gameType == GameType.Max ? "findlargest" : "findsmallest");
+			Application.AppMediaPlayer.PlaySound(_gameType == GameType.Max ? MediaPlayer.FindLargest : MediaPlayer.FindSmallest);
 		}
 
 		public override void OnNavigatedToCompleted()
@@ -233,7 +233,7 @@ namespace Assets.Scripts.Pages
 			if (TappedWrongBalloon(number))
 			{
 				// Если нажато неверное число
-				Application.AppMediaPlayer.PlaySound("incorrect" + UnityEngine.Random.Range(1, IncorrectSoundsMax));
+				Application.AppMediaPlayer.PlaySound(MediaPlayer.Incorrect + UnityEngine.Random.Range(1, IncorrectSoundsMax));
 				_passedLevels = 0;
 				balloon.MoveDown(balloon.transform.localPosition.y, _wrongPoint, _moveDownQuick);
 			}
@@ -242,7 +242,7 @@ namespace Assets.Scripts.Pages
 				// Если нажато верное число
 				_correctAnswerTapped = true;
 
-				Application.AppMediaPlayer.PlaySound("correct" + UnityEngine.Random.Range(1, CorrectSoundsMax));
+				Application.AppMediaPlayer.PlaySound(MediaPlayer.Correct + UnityEngine.Random.Range(1, CorrectSoundsMax));
 
 				_passedLevels++;
 				if (_passedLevels == PassLevelsToPrize)

@@ -47,7 +47,7 @@ namespace Assets.Scripts.Pages
         public override void OnNavigatedTo(object arg)
         {
             base.OnNavigatedTo(arg);
-            Application.AppMediaPlayer.PlaySound("findmatch");
+            Application.AppMediaPlayer.PlaySound(MediaPlayer.FindMatch);
             FlurryAgent.Instance.logEvent("MemoryActivity");
             Init();
         }
@@ -271,7 +271,7 @@ namespace Assets.Scripts.Pages
         {
             // Delay lets the last match's lightning play before the sun covers the board.
             yield return new WaitForSeconds(1.5f);
-            Application.AppMediaPlayer.PlaySound("magic_bell", false);
+            Application.AppMediaPlayer.PlaySound(MediaPlayer.MagicBell, false);
             SetBtnsVisible(false);
             SunsContainer.SetActive(true);
             foreach (UITexture sun in SunList)

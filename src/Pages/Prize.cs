@@ -52,7 +52,7 @@ namespace Assets.Scripts.Pages
             if (Time.time > _timeout)
             {
                 _timeout = Time.time + TimeoutRate;
-                Application.AppMediaPlayer.PlaySound("magic_bell", false);
+                Application.AppMediaPlayer.PlaySound(MediaPlayer.MagicBell, false);
                 if (_onClickAction != null)
                 {
                     _onClickAction();
@@ -63,9 +63,9 @@ namespace Assets.Scripts.Pages
 
         private void GeneratePrize()
         {
-            Application.AppMediaPlayer.PlaySound("magic_bell", true);
+            Application.AppMediaPlayer.PlaySound(MediaPlayer.MagicBell, true);
             gameObject.SetActive(true);
-            // Range.Range with ints excludes the top, so the picture index is 1..18.
+            // Random.Range with ints excludes the top, so the picture index is 1..18.
             PrizeTexture.mainTexture = Resources.Load(string.Format("{0}{1}", PrizesPath, Random.Range(1, PrizesCount + 1))) as Texture;
             var workWidth = Screen.width * ScreenBordersScale;
             var workHeight = Screen.height * ScreenBordersScale;

@@ -25,7 +25,7 @@ namespace Assets.Scripts.Pages.FindSolution
 			// Only indexes 1 to 20 have a sound. Any other index still animates, just silently.
 			if (Index >= 1 && Index <= EnSoundsCount)
 			{
-				Application.AppMediaPlayer.PlaySound("en_" + Index);
+				Application.AppMediaPlayer.PlaySound(MediaPlayer.NumbersPrefix + Index);
 			}
 
 			if (_storyboard != null)

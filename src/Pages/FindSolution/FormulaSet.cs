@@ -155,7 +155,7 @@ namespace Assets.Scripts.Pages.FindSolution
 			// A new swap is ignored until the current one completes.
 			if (_animationRun) return;
 			_animationRun = true;
-			Application.AppMediaPlayer.PlaySound("magic_bell");
+			Application.AppMediaPlayer.PlaySound(MediaPlayer.MagicBell);
 			AnimateFormula();
 		}
 
